@@ -1,0 +1,24 @@
+using Sellerix.Common;
+
+namespace Sellerix.Extensions
+{
+	public static class ArrayExt
+	{
+		public static void Shuffle<T>(this T[] array)
+		{
+			for (int i = 0; i < array.Length; i++)
+			{
+				// Each pass swaps two randomly chosen slots; a null array throws on Length, and an
+				// empty or single-item array is left unchanged.
+				var id0 = CustomRandom.Next(array.Length);
+				var id1 = CustomRandom.Next(array.Length);
+				if (id0 != id1)
+				{
+					var tmp = array[id0];
+					array[id0] = array[id1];
+					array[id1] = tmp;
+				}
+			}
+		}
+	}
+}
