@@ -1,0 +1,31 @@
+using System;
+
+namespace Sellerix.Common
+{
+	/// <summary>
+	/// One shared Random behind a lock, since callers may be on several threads.
+	/// </summary>
+	public static class CustomRandom
+	{
+		static readonly Random Random = new Random();
+
+		/// <summary>
+		/// From 0 up to max, max excluded.
+		/// </summary>
+		public static int Next(int max)
+		{
+			return RandomRange(0, max);
+		}
+
+		/// <summary>
+		/// From min up to max, max excluded.
+		/// </summary>
+		public static int RandomRange(int min, int max)
+		{
+			lock (Random)
+			{
+				return Random.Next(min, max);
+			}
+		}
+	}
+}
