@@ -8,10 +8,10 @@ namespace Sellerix.Extensions
 		{
 			for (int i = 0; i < array.Length; i++)
 			{
-				// Each pass swaps two randomly chosen slots; a null array throws on Length, and an
-				// empty or single-item array is left unchanged.
-				var id0 = CustomRandom.Next(array.Length);
-				var id1 = CustomRandom.Next(array.Length);
+				// Each pass swaps slot i with a random slot from i on, so every order is equally likely;
+				// a null array throws on Length, and an empty or single-item array is left unchanged.
+				var id0 = i;
+				var id1 = CustomRandom.RandomRange(i, array.Length);
 				if (id0 != id1)
 				{
 					var tmp = array[id0];

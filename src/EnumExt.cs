@@ -86,7 +86,7 @@ namespace Sellerix.Extensions
 				var parseValue = 0;
 				if (int.TryParse(s, out parseValue))
 				{
-					if (!Enum.IsDefined(typeof(TEnum), parseValue))
+					if (!Enum.IsDefined(typeof(TEnum), Enum.ToObject(typeof(TEnum), parseValue)))
 					{
 						@enum = default(TEnum);
 						return false;

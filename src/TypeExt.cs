@@ -12,8 +12,8 @@ namespace Sellerix.Extensions
 		static readonly object LockObj = new object();
 		static readonly object InnerLockObj = new object();
 
-		static readonly ConcurrentDictionary<Type, Dictionary<Type, IList>> Cache =
-			new ConcurrentDictionary<Type, Dictionary<Type, IList>>();
+		static readonly ConcurrentDictionary<Type, ConcurrentDictionary<Type, IList>> Cache =
+			new ConcurrentDictionary<Type, ConcurrentDictionary<Type, IList>>();
 
 		/// <summary>
 		/// The update callback runs only when an entry is first built, and its result is cached for
@@ -35,7 +35,7 @@ namespace Sellerix.Extensions
 							list = update(list);
 						}
 						var arr = list.ToArray();
-						Cache[objType] = new Dictionary<Type, IList>
+						Cache[objType] = new ConcurrentDictionary<Type, IList>
 						{
 							[attrType] = arr
 						};
@@ -44,8 +44,8 @@ namespace Sellerix.Extensions
 				}
 			}
 
-			// The inner Dictionary is not thread-safe, and this read happens outside the lock
-			// while another thread may be adding to it.
+			// The inner dictionary is concurrent too, so this read outside the lock is safe
+			// while another thread adds to it.
 			if (!Cache[objType].ContainsKey(attrType))
 			{
 				lock (InnerLockObj)
@@ -58,7 +58,7 @@ namespace Sellerix.Extensions
 							list = update(list);
 						}
 						var arr = list.ToArray();
-						Cache[objType].Add(attrType, arr);
+						Cache[objType][attrType] = arr;
 						return arr;
 					}
 				}

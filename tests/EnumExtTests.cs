@@ -49,6 +49,8 @@ namespace Sellerix.Extensions.Tests
 			Assert.Equal(Color.Blue, byName);
 			Assert.True("1".TryParseToEnum(out Color byNumber));
 			Assert.Equal(Color.Green, byNumber);
+			Assert.True("1".TryParseToEnum(out Small small));
+			Assert.Equal(Small.B, small);
 		}
 
 		[Fact]
@@ -69,14 +71,14 @@ namespace Sellerix.Extensions.Tests
 			Console.SetError(error);
 			try
 			{
-				Assert.False("1".TryParseToEnum(out Small value));
+				Assert.False("256".TryParseToEnum(out Small value));
 				Assert.Equal(default(Small), value);
 			}
 			finally
 			{
 				Console.SetError(original);
 			}
-			Assert.Contains("ArgumentException", error.ToString());
+			Assert.Contains("OverflowException", error.ToString());
 		}
 
 		[Fact]

@@ -9,18 +9,19 @@ namespace Sellerix.Extensions.Tests
 	public class RandomTests
 	{
 		[Fact]
-		public void Shuffle_KeepsItemsAndChangesOrder()
+		public void Shuffle_KeepsItemsAndMixesEvenly()
 		{
 			var items = Enumerable.Range(0, 10).ToArray();
-			var changed = false;
-			for (int i = 0; i < 20 && !changed; i++)
+			var inPlace = 0;
+			for (int i = 0; i < 1000; i++)
 			{
 				var array = (int[])items.Clone();
 				array.Shuffle();
 				Assert.Equal(items, array.OrderBy(x => x));
-				changed = !array.SequenceEqual(items);
+				inPlace += array.Where((x, j) => x == j).Count();
 			}
-			Assert.True(changed);
+			// An even shuffle leaves one item in place on average, about 1000 here.
+			Assert.InRange(inPlace, 700, 1300);
 		}
 
 		[Fact]
