@@ -10,14 +10,6 @@ namespace Sellerix.Common
 		static readonly Random Random = new Random();
 
 		/// <summary>
-		/// From 0 up to max, max excluded.
-		/// </summary>
-		public static int Next(int max)
-		{
-			return RandomRange(0, max);
-		}
-
-		/// <summary>
 		/// From min up to max, max excluded.
 		/// </summary>
 		public static int RandomRange(int min, int max)
