@@ -10,13 +10,12 @@ namespace Sellerix.Extensions
 			{
 				// Each pass swaps slot i with a random slot from i on, so every order is equally likely;
 				// a null array throws on Length, and an empty or single-item array is left unchanged.
-				var id0 = i;
-				var id1 = CustomRandom.RandomRange(i, array.Length);
-				if (id0 != id1)
+				var other = CustomRandom.RandomRange(i, array.Length);
+				if (i != other)
 				{
-					var tmp = array[id0];
-					array[id0] = array[id1];
-					array[id1] = tmp;
+					var tmp = array[i];
+					array[i] = array[other];
+					array[other] = tmp;
 				}
 			}
 		}
