@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using System.Reflection.Emit;
 
 namespace Sellerix.Extensions
 {
@@ -27,8 +26,7 @@ namespace Sellerix.Extensions
 		}
  
 		/// <summary>
-		/// Leaves the accessor unset, so GetValue and SetValue throw until a subclass builds it
-		/// another way.
+		/// Leaves the accessor unset, so GetValue and SetValue throw.
 		/// </summary>
 		protected CachedProperty()
 		{

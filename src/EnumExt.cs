@@ -16,7 +16,6 @@ namespace Sellerix.Extensions
 
 		static bool TryGet(Type t, out Array array)
 		{
-			array = null;
 			return Cache.TryGetValue(t, out array);
 		}
 

@@ -33,8 +33,7 @@ namespace Sellerix.Extensions
 
 			var type = typeof(PropertyWrapper<,>);
 			var genericType = type.MakeGenericType(oType, propertyInfo.PropertyType);
-			var accessor = (IPropertyAccessor)Activator.CreateInstance(genericType, propertyInfo);
-			return accessor;
+			return (IPropertyAccessor)Activator.CreateInstance(genericType, propertyInfo);
 		}
 	}
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Reflection.Emit;
 
 namespace Sellerix.Extensions
 {
@@ -76,8 +75,8 @@ namespace Sellerix.Extensions
 			{
 				T castAttr;
 				// Throws AmbiguousMatchException when T is applied more than once to a property.
-				var attrs = prop.GetCustomAttribute(typeof (T));
-				if ((castAttr = attrs as T) != null)
+				var attr = prop.GetCustomAttribute(typeof (T));
+				if ((castAttr = attr as T) != null)
 				{
 					list.Add(new CachedProperty<T>(castAttr, prop));
 				}
